@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DestroyOnContact : MonoBehaviour
+{
+    private void OnTriggerEnter(Collider other)
+    {
+        Destroy(other.gameObject);
+    }
+}

@@ -1,0 +1,4 @@
+public interface IActivatable
+{
+    void Activate();
+}
