@@ -20,7 +20,7 @@ public class GameTests
 
     private static void PlayerIntoThePit()
     {
-        GameObject.FindGameObjectsWithTag("Player")[0].transform.position = new Vector3(15f, 0f, 0f);
+        GameObject.FindGameObjectsWithTag("Player")[0].transform.position = Find<DestroyOnContact>().transform.position;
         Game.Play(0.5f);
     }
 
