@@ -86,8 +86,7 @@ public class CycleCountDisplay : MonoBehaviour
         Color imageColor = menuImage.color;
         Color textColor = cycleText.color;
         Color extraText1Color = extraText1.color;
-        float imageAlpha = initialImageColor.a * alpha;
-        imageColor.a = imageAlpha;
+        imageColor.a = initialImageColor.a * alpha;
         textColor.a = alpha;
         extraText1Color.a = alpha;
         menuImage.color = imageColor;

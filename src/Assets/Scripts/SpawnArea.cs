@@ -33,7 +33,6 @@ public class SpawnArea : MonoBehaviour
         float randomY = Random.Range(colliderBounds.min.y, colliderBounds.max.y);
         float randomZ = Random.Range(colliderBounds.min.z, colliderBounds.max.z);
 
-        Vector3 randomPosition = new Vector3(randomX, randomY, randomZ);
-        return randomPosition;
+        return new Vector3(randomX, randomY, randomZ);
     }
 }
